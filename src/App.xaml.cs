@@ -320,6 +320,16 @@ namespace X_Boost
             
             GetSMBIOSData();
 
+            bool bSupport = false;
+
+            bSupport = true;
+
+            if (!bSupport)
+            {
+                iStartupError = ErrorCode.PELRAVEL_ERR_PLATFORM_NOT_SUPPORT;
+                return;
+            }
+
             //判斷是否有小視窗要Loading
             for (int i = 0; i != e.Args.Length; i++)
             {

@@ -53,7 +53,7 @@ namespace X_Boost
 
             // On a startup error none of this runs, leaving notifyIcon and both timers null.
             // Window_Loaded then reports the error and closes.
-            if (App.iStartupError == App.ErrorCode.PELRAVEL_ERR_SUCCESS)
+            if (App.iStartupError == App.ErrorCode.PELRAVEL_ERR_NOTHING)
             {
                 Microsoft.Win32.SystemEvents.DisplaySettingsChanged += new EventHandler(SystemEvents_DisplaySettingsChanged);
 
@@ -478,7 +478,7 @@ namespace X_Boost
         {
             DisplayChangeUpdateUISize();
 
-            if (App.iStartupError != App.ErrorCode.PELRAVEL_ERR_SUCCESS)
+            if (App.iStartupError != App.ErrorCode.PELRAVEL_ERR_NOTHING)
             {
                 // Uses a literal message because this error means the language resources that
                 // FindResource reads were not found.
