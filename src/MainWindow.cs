@@ -543,13 +543,18 @@ namespace X_Boost
         {
             this.Show();
 
-            if (App.ActiveXObj.TriggerMode.Optimize)
+            // Activated comes before Loaded: after a startup error ActiveXObj is null and
+            // Window_Loaded shows the message.
+            if (bInit)
             {
-                this.bt_X_Boost.IsChecked = true;
-            }
-            else
-            {
-                this.bt_USB_Speed_Up.IsChecked = true;
+                if (App.ActiveXObj.TriggerMode.Optimize)
+                {
+                    this.bt_X_Boost.IsChecked = true;
+                }
+                else
+                {
+                    this.bt_USB_Speed_Up.IsChecked = true;
+                }
             }
         }
 
@@ -751,7 +756,7 @@ namespace X_Boost
                 if (App.ActiveXObj.DISK.Optimize)
                 {
                     //disable failed, show alert message
-                    MessageBox.Show(this.FindResource("Str_msg_storage_speed_up_enable_failed").ToString(), App.sAppTitleName, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                    MessageBox.Show(this.FindResource("Str_msg_storage_speed_up_disable_failed").ToString(), App.sAppTitleName, MessageBoxButton.OK, MessageBoxImage.Exclamation);
 
                     //move back control positon without click event
                     ch_STORAGE_Speed_Up_Control.IsChecked = true;
