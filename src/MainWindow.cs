@@ -60,7 +60,6 @@ namespace X_Boost
                 notifyIcon = new System.Windows.Forms.NotifyIcon();
                 notifyIcon.BalloonTipText = App.sAppTitleName;
                 notifyIcon.Text = App.sAppTitleName;
-                notifyIcon.ShowBalloonTip(1000);
 
                 Stream iconStream = System.Windows.Application.GetResourceStream(new Uri(this.FindResource("Str_Icon_Path").ToString())).Stream;
 
@@ -84,6 +83,7 @@ namespace X_Boost
 
                 notifyIcon.ContextMenu = notifyIconMenu;
                 notifyIcon.Visible = true;
+                notifyIcon.ShowBalloonTip(1000);
                 notifyIcon.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(notifyIcon_MouseDouble_Click);
                 this.SourceInitialized += new EventHandler(MainWindow_SourceInitialized);
 
@@ -233,12 +233,14 @@ namespace X_Boost
                     }
                     
                     // A cached drive that DISK.Storages no longer reports is dropped from the
-                    // cache, and its row is removed from the canvas at the same index.
+                    // cache, and its row is removed from the canvas at the same index. i steps
+                    // back so the entry that moves into this index is checked too.
                     if(!bValid)
                     {
                         //remove 'storage info' and 'ui element'
                         ((List<Storage_info>)tempUSBStorageInfo).RemoveAt(i);
                         Cv_Application_Childs.Children.RemoveAt(i);
+                        i--;
 
                     }
 
