@@ -181,10 +181,16 @@ namespace X_Boost
             }
             catch (WaitHandleCannotBeOpenedException)
             {
-                // This is the first copy, so it creates the mutex and owns it. It stays referenced
-                // from _mutex for the life of the process, which keeps later copies detecting this
-                // one.
-                _mutex = new Mutex(true, sAppTitleName);
+                // Creating the mutex owns it only when no other copy made it first; a copy that
+                // started at the same moment loses and ends as above. The owned mutex stays
+                // referenced from _mutex for the life of the process, which keeps later copies
+                // detecting this one.
+                _mutex = new Mutex(true, sAppTitleName, out bool bCreatedNew);
+                if (!bCreatedNew)
+                {
+                    PostMessage((IntPtr)App.HWND_BROADCAST, App.WM_SHOWAPP, IntPtr.Zero, IntPtr.Zero);
+                    Environment.Exit(0);
+                }
             }
             ResourceDictionary LangsFileLocation = new ResourceDictionary();
 
