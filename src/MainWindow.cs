@@ -218,15 +218,13 @@ namespace X_Boost
             lock (locker)
             {
                 //remove UI element if device unplug
-                for (int i = 0; i < ((List<Storage_info>)tempUSBStorageInfo).Count(); i++)
+                for (int i = 0; i < tempUSBStorageInfo.Count(); i++)
                 {
                     bool bValid = false;
                     for (int j = 0; j < App.ActiveXObj.DISK.Storages.Count(); j++)
                     {
                         // Drives are matched by disk_index alone, not by name or position.
-                        // Storages and the cache are cast to List<Storage_info>, so Storages must
-                        // really be a List or the cast throws.
-                        if (((List<Storage_info>)App.ActiveXObj.DISK.Storages).ElementAt(j).disk_index == ((List<Storage_info>)tempUSBStorageInfo).ElementAt(i).disk_index)
+                        if (App.ActiveXObj.DISK.Storages.ElementAt(j).disk_index == tempUSBStorageInfo.ElementAt(i).disk_index)
                         {
                             bValid = true;
                         }
@@ -238,7 +236,7 @@ namespace X_Boost
                     if(!bValid)
                     {
                         //remove 'storage info' and 'ui element'
-                        ((List<Storage_info>)tempUSBStorageInfo).RemoveAt(i);
+                        tempUSBStorageInfo.RemoveAt(i);
                         Cv_Application_Childs.Children.RemoveAt(i);
                         i--;
 
@@ -253,12 +251,12 @@ namespace X_Boost
                 for (int j = 0; j < App.ActiveXObj.DISK.Storages.Count(); j++)
                 {
                     bool bValid = false;
-                    for (int i = 0; i < ((List<Storage_info>)tempUSBStorageInfo).Count(); i++)
+                    for (int i = 0; i < tempUSBStorageInfo.Count(); i++)
                     {
-                        if (((List<Storage_info>)App.ActiveXObj.DISK.Storages).ElementAt(j).disk_index == ((List<Storage_info>)tempUSBStorageInfo).ElementAt(i).disk_index)
+                        if (App.ActiveXObj.DISK.Storages.ElementAt(j).disk_index == tempUSBStorageInfo.ElementAt(i).disk_index)
                         {
-                            ((List<Storage_info>)tempUSBStorageInfo).ElementAt(i).read = ((List<Storage_info>)App.ActiveXObj.DISK.Storages).ElementAt(j).read;
-                            ((List<Storage_info>)tempUSBStorageInfo).ElementAt(i).write = ((List<Storage_info>)App.ActiveXObj.DISK.Storages).ElementAt(j).write;
+                            tempUSBStorageInfo.ElementAt(i).read = App.ActiveXObj.DISK.Storages.ElementAt(j).read;
+                            tempUSBStorageInfo.ElementAt(i).write = App.ActiveXObj.DISK.Storages.ElementAt(j).write;
                             bValid = true;
 
                         }
@@ -266,10 +264,10 @@ namespace X_Boost
                     if(!bValid)
                     {
                         //add new 'storage info' and 'ui element'
-                        ((List<Storage_info>)tempUSBStorageInfo).Add(((List<Storage_info>)App.ActiveXObj.DISK.Storages).ElementAt(j));
+                        tempUSBStorageInfo.Add(App.ActiveXObj.DISK.Storages.ElementAt(j));
 
                         UC_List_USB_Device _UC_List_USB_Device = new UC_List_USB_Device();
-                        _UC_List_USB_Device.tk_Devcie_Name.Text = ((List<Storage_info>)App.ActiveXObj.DISK.Storages).ElementAt(j).name;
+                        _UC_List_USB_Device.tk_Devcie_Name.Text = App.ActiveXObj.DISK.Storages.ElementAt(j).name;
                         // Only the name is set here. The speeds, position and visibility of the
                         // new row are filled in by the loop below on this same pass.
                         Cv_Application_Childs.Children.Add(_UC_List_USB_Device);
@@ -280,8 +278,8 @@ namespace X_Boost
                 //update current speed
                 for (int i = 0; i < Cv_Application_Childs.Children.Count; i++)
                 {
-                    ((UC_List_USB_Device)Cv_Application_Childs.Children[i]).tk_Devcie_Read_Speed.Text = UnitConvert(((List<Storage_info>)tempUSBStorageInfo).ElementAt(i).read);
-                    ((UC_List_USB_Device)Cv_Application_Childs.Children[i]).tk_Devcie_Write_Speed.Text = UnitConvert(((List<Storage_info>)tempUSBStorageInfo).ElementAt(i).write);
+                    ((UC_List_USB_Device)Cv_Application_Childs.Children[i]).tk_Devcie_Read_Speed.Text = UnitConvert(tempUSBStorageInfo.ElementAt(i).read);
+                    ((UC_List_USB_Device)Cv_Application_Childs.Children[i]).tk_Devcie_Write_Speed.Text = UnitConvert(tempUSBStorageInfo.ElementAt(i).write);
 
                     ((UC_List_USB_Device)Cv_Application_Childs.Children[i]).Margin = new Thickness(0, i * 46, 0, 0);
                     ((UC_List_USB_Device)Cv_Application_Childs.Children[i]).Visibility = Visibility.Visible;
