@@ -310,7 +310,7 @@ namespace X_Boost
             GetOSVerison();
             // Only a failed GetVersionEx sets an error inside GetOSVerison. An unmatched version
             // leaves iStartupError at zero and is caught by the range check below.
-            if (iStartupError != 0)
+            if (iStartupError != ErrorCode.PELRAVEL_ERR_NOTHING)
             {
                 return;
             }
@@ -318,7 +318,7 @@ namespace X_Boost
             // 步驟 5: 檢查作業系統版本
             //Check if Windows Version is Win xp & win 2000
             //iOsVersion is Gloable Variable for check Windows Version
-            if ((int)iOsVersion < 9 || (int)iOsVersion > 16)
+            if (iOsVersion < OperatingSystemCode.WIN_7 || iOsVersion > OperatingSystemCode.WIN_10_64)
             {
                 iStartupError = ErrorCode.PELRAVEL_ERR_OS_NOT_SUPPORT;
                 return;
@@ -326,9 +326,7 @@ namespace X_Boost
             
             GetSMBIOSData();
 
-            bool bSupport = false;
-
-            bSupport = true;
+            bool bSupport = true;
 
             if (!bSupport)
             {
@@ -523,7 +521,7 @@ namespace X_Boost
             {
                 // 我們設定尺寸設定最大值為 自身Screen.PrimaryScreen.Bounds.Width * 1920 / 3840
                 // 為了讓該參數取得一致的值，將解析度提升至1920x960，DPI回復100%
-                dScaling = (double)iPrimaryScreenWidth / (double)Screen.PrimaryScreen.Bounds.Width * 1920 / 3840;
+                dScaling = (double)iPrimaryScreenWidth / Screen.PrimaryScreen.Bounds.Width * 1920 / 3840;
             }
             else
             {
@@ -641,8 +639,7 @@ namespace X_Boost
         public enum OperatingSystemCode
         {
             /// <summary>
-            /// Never assigned in the code shown. The unset default of an OperatingSystemCode field
-            /// is 0.
+            /// Never assigned. The unset default of an OperatingSystemCode field is 0.
             /// </summary>
             UNKNOWN = -1,
             /// <summary>
